@@ -1,0 +1,7 @@
+namespace Nirvana
+{
+    public static class GameLayers
+    {
+        public const int Walkable = 8;
+    }
+}
