@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 namespace Nirvana
@@ -7,26 +6,19 @@ namespace Nirvana
     {
         private const string Bundle = "audios/ui";
 
-        private readonly Dictionary<string, AudioClip> clips = new Dictionary<string, AudioClip>();
+        private readonly AssetPool<AudioClip> clips = new AssetPool<AudioClip>();
         private AudioSource source;
 
         public void PlayAudio(string name)
         {
-            if (clips.TryGetValue(name, out var clip))
+            clips.Load(new AssetID(Bundle, name), clip =>
             {
-                Play(clip);
-                return;
-            }
-            AssetLoader.Load(new AssetID(Bundle, name), asset =>
-            {
-                var loaded = asset as AudioClip;
-                if (loaded == null)
+                if (clip == null)
                 {
                     Debug.LogWarning("No UI audio named " + name);
                     return;
                 }
-                clips[name] = loaded;
-                Play(loaded);
+                Play(clip);
             });
         }
 

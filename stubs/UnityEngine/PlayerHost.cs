@@ -59,8 +59,8 @@ public static class PlayerHost
 
     public static void SetField(object target, string name, object value)
     {
-        var type = target.GetType();
-        while (type.GetField(name, AnyMember | BindingFlags.Instance) == null) type = type.BaseType;
-        type.GetField(name, AnyMember | BindingFlags.Instance).SetValue(target, value);
+        FieldInfo field = null;
+        for (var type = target.GetType(); field == null; type = type.BaseType) field = type.GetField(name, AnyMember | BindingFlags.Instance);
+        field.SetValue(target, value);
     }
 }
