@@ -162,7 +162,7 @@ Frames(1);
 float quarter = animator.GetCurrentAnimatorStateInfo(0).normalizedTime * 2;
 Set(player, "normalizedTime", 0.75f);
 Frames(1);
-Console.WriteLine($"17 animator player: Attack at {quarter} s for 0.25, {animator.GetCurrentAnimatorStateInfo(0).normalizedTime * 2} s for 0.75");
+Console.WriteLine($"17 animator player: Attack at {quarter:0.##} s for 0.25, {animator.GetCurrentAnimatorStateInfo(0).normalizedTime * 2:0.##} s for 0.75");
 
 Console.WriteLine("18 fit camera field of view: " + new GameObject().AddComponent<FitCameraFieldOfView>().UIFieldOfView);
 

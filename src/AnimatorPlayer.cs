@@ -39,7 +39,7 @@ public sealed class AnimatorPlayer : MonoBehaviour
 			animator.Play(stateName, layerIndex);
 			for (int i = 0; i < num - 1; i++)
 			{
-				animator.Update((float)i / 30f);
+				animator.Update(1f / 30f);
 			}
 			animator.StopRecording();
 			animator.StartPlayback();

@@ -60,7 +60,7 @@ public static class TestExtensions
             // the label's glyph metrics.
             Text underline = GameObject.Instantiate(text);
             underline.name = "Underline";
-            underline.transform.SetParent(text.transform);
+            underline.transform.SetParent(text.transform, false);
             RectTransform rt = underline.rectTransform;
             rt.anchoredPosition3D = Vector3.zero;
             rt.offsetMax = Vector2.zero;

@@ -82,6 +82,9 @@ public class UITests
     public void TextCountsToItsNumberAndUnderlinesALink()
     {
         var label = new GameObject("Label", typeof(RectTransform), typeof(Text)).GetComponent<Text>();
+        var canvas = new GameObject("Canvas").transform;
+        canvas.localScale = Vector3.one * 0.5f;
+        label.transform.SetParent(canvas, false);
         int completed = 0;
         label.DoNumberTo(0, 10, 1, () => completed++);
         Frames(5);
@@ -93,6 +96,7 @@ public class UITests
         label.CreateLink("red");
         var underline = label.transform.GetChild(0).GetComponent<Text>();
         Assert.Equal(("Underline", "<color=red>____</color>", TextAnchor.UpperCenter), (underline.name, underline.text, label.alignment));
+        Assert.Equal(Vector3.one, underline.transform.localScale);
     }
 }
 
@@ -178,10 +182,13 @@ public class RenderingTests
         var player = Set(new GameObject().AddComponent<AnimatorPlayer>(), "normalizedTime", 0.25f,
             "animators", One(typeof(AnimatorPlayer), "AnimatorInfo", "animator", animator, "stateName", "Attack"));
         Frames(1);
-        Assert.Equal(0.25f, animator.GetCurrentAnimatorStateInfo(0).normalizedTime);
+        Assert.Equal(0.25, animator.GetCurrentAnimatorStateInfo(0).normalizedTime, 3);
+        Set(player, "normalizedTime", 0.5f);
+        Frames(1);
+        Assert.Equal(0.5, animator.GetCurrentAnimatorStateInfo(0).normalizedTime, 3);
         animator.enabled = false;
         Set(player, "normalizedTime", 0.75f);
         Frames(1);
-        Assert.Equal(0.25f, animator.GetCurrentAnimatorStateInfo(0).normalizedTime);
+        Assert.Equal(0.5, animator.GetCurrentAnimatorStateInfo(0).normalizedTime, 3);
     }
 }

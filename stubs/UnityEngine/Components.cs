@@ -157,7 +157,8 @@ public class AnimationEvent
 public class Animator : Behaviour
 {
     public RuntimeAnimatorController runtimeAnimatorController;
-    public float recorderStartTime, recorderStopTime, playbackTime;
+    public float recorderStartTime, playbackTime;
+    private readonly List<float> frames = new List<float>();
     private AnimationClip state;
     private float stateTime;
     private bool recording, playback;
@@ -174,11 +175,11 @@ public class Animator : Behaviour
         stateTime = 0;
     }
 
-    // In playback the state is put at playbackTime, within what was recorded.
+    // In playback the state is put at the recorded frame nearest to playbackTime.
     public void Update(float deltaTime)
     {
-        stateTime = playback ? Mathf.Clamp(playbackTime, recorderStartTime, recorderStopTime) : stateTime + deltaTime;
-        if (recording) recorderStopTime = stateTime;
+        stateTime = playback ? frames.MinBy(f => Math.Abs(f - playbackTime)) : stateTime + deltaTime;
+        if (recording) frames.Add(stateTime);
     }
 
     public void Rebind()
@@ -187,7 +188,11 @@ public class Animator : Behaviour
         stateTime = 0;
     }
 
-    public void StartRecording(int frameCount) => recording = true;
+    public void StartRecording(int frameCount)
+    {
+        frames.Clear();
+        recording = true;
+    }
 
     public void StopRecording() => recording = false;
 

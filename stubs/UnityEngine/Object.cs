@@ -218,20 +218,25 @@ public class Transform : Component
         set => localRotation = parent == null ? value : Quaternion.Inverse(parent.rotation) * value;
     }
 
+    public Vector3 lossyScale => parent == null ? localScale : Vector3.Scale(parent.lossyScale, localScale);
+
     public Vector3 forward => rotation * Vector3.forward;
 
     public Vector3 right => rotation * Vector3.right;
 
     public Transform GetChild(int index) => children[index];
 
-    public void SetParent(Transform parent)
+    public void SetParent(Transform parent, bool worldPositionStays = true)
     {
-        Vector3 worldPosition = position;
+        Vector3 worldPosition = position, worldScale = lossyScale;
         Quaternion worldRotation = rotation;
         parentTransform?.children.Remove(this);
         parentTransform = parent;
         parent?.children.Add(this);
+        if (!worldPositionStays) return;
         SetPositionAndRotation(worldPosition, worldRotation);
+        Vector3 parentScale = parent == null ? Vector3.one : parent.lossyScale;
+        localScale = new Vector3(worldScale.x / parentScale.x, worldScale.y / parentScale.y, worldScale.z / parentScale.z);
     }
 
     public void SetPositionAndRotation(Vector3 position, Quaternion rotation)
