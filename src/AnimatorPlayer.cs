@@ -26,18 +26,16 @@ public sealed class AnimatorPlayer : MonoBehaviour
 			{
 				return;
 			}
-			AnimatorStateInfo currentAnimatorStateInfo;
-			currentAnimatorStateInfo = animator.GetCurrentAnimatorStateInfo(layerIndex);
+			AnimatorStateInfo currentAnimatorStateInfo = animator.GetCurrentAnimatorStateInfo(layerIndex);
 			stateLength = currentAnimatorStateInfo.length;
-			int num;
 			// At 30 frames per second plus two; a 1 s state gives 32 frames.
-			num = (int)(currentAnimatorStateInfo.length * 30f + 2f);
+			int frameCount = (int)(currentAnimatorStateInfo.length * 30f + 2f);
 			animator.Rebind();
 			animator.StopPlayback();
 			animator.recorderStartTime = 0f;
-			animator.StartRecording(num);
+			animator.StartRecording(frameCount);
 			animator.Play(stateName, layerIndex);
-			for (int i = 0; i < num - 1; i++)
+			for (int i = 0; i < frameCount - 1; i++)
 			{
 				animator.Update(1f / 30f);
 			}
