@@ -79,14 +79,14 @@ public class ActorEffectTrigger : ActorEventTrigger
         }
 
         // Falls back to the animator's own transform when no reference node is set.
-        Transform node = referenceNode != null ? referenceNode : Animator.transform;
+        Transform reference = referenceNode != null ? referenceNode : Animator.transform;
         EffectControl effect;
         if (playAtTarget)
         {
             if (Target == null)
             {
                 effect = GameObjectPool.Instance.Spawn(effectPrefab, null);
-                effect.transform.SetPositionAndRotation(FixToGround(TargetPos), node.rotation);
+                effect.transform.SetPositionAndRotation(FixToGround(TargetPos), reference.rotation);
             }
             else if (isAttach)
             {
@@ -104,14 +104,14 @@ public class ActorEffectTrigger : ActorEventTrigger
         {
             if (isAttach)
             {
-                effect = GameObjectPool.Instance.Spawn(effectPrefab, node);
+                effect = GameObjectPool.Instance.Spawn(effectPrefab, reference);
                 effect.transform.localPosition = Vector3.zero;
                 effect.transform.localRotation = Quaternion.identity;
             }
             else
             {
                 effect = GameObjectPool.Instance.Spawn(effectPrefab);
-                effect.transform.SetPositionAndRotation(node.position, node.rotation);
+                effect.transform.SetPositionAndRotation(reference.position, reference.rotation);
             }
         }
 
@@ -124,11 +124,11 @@ public class ActorEffectTrigger : ActorEventTrigger
         // Playback follows the animator state's speed multiplier, so a clip at 1.5x plays its
         // effect at 1.5x.
         effect.PlaybackSpeed = stateInfo.speedMultiplier;
-        var node2 = effects.AddLast(effect);
+        var node = effects.AddLast(effect);
         // When the effect finishes it is returned to the pool and removed from the tracked list.
         effect.FinishEvent += () =>
         {
-            effects.Remove(node2);
+            effects.Remove(node);
             GameObjectPool.Instance.Free(effect.gameObject);
         };
         effect.Play();
@@ -206,7 +206,7 @@ public class ActorEffectTrigger : ActorEventTrigger
         effect.FinishEvent += () =>
         {
             effects.Remove(node);
-            GameObjectPool.Instance.Free(instance.gameObject);
+            GameObjectPool.Instance.Free(instance);
         };
         effect.Play();
     }

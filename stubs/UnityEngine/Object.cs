@@ -95,8 +95,6 @@ public sealed class GameObject : Object
 
     public Transform transform { get; internal set; }
 
-    public GameObject gameObject => this;
-
     public bool activeSelf { get; private set; } = true;
 
     public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
