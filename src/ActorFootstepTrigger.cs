@@ -24,8 +24,8 @@ public class ActorFootstepTrigger : ActorEventTrigger
             {
                 // The ray starts 0.1 above the foot so a foot slightly below the ground still hits
                 // it.
-                var position = new Vector3(0f, 0.1f, 0);
-                var ray = new Ray(footNode.position + position, Vector3.down);
+                var offset = new Vector3(0f, 0.1f, 0);
+                var ray = new Ray(footNode.position + offset, Vector3.down);
                 if (Physics.Raycast(ray, out var hit, float.PositiveInfinity, 1 << GameLayers.Walkable))
                 {
                     if (footprint != null)
@@ -37,10 +37,10 @@ public class ActorFootstepTrigger : ActorEventTrigger
                     if (footsetpDust != null)
                     {
                         var dust = GameObjectPool.Instance.Spawn(footsetpDust);
-                        var rot = footNode.transform.rotation.eulerAngles;
+                        var rot = footNode.rotation.eulerAngles;
                         // The dust is raised the same 0.1 above the hit so it does not clip into
                         // the ground.
-                        hit.point += position;
+                        hit.point += offset;
                         // Roll is dropped so the dust stays level around the foot's forward axis.
                         dust.transform.SetPositionAndRotation(hit.point, Quaternion.Euler(rot.x, rot.y, 0));
                         dust.FinishEvent += () =>
